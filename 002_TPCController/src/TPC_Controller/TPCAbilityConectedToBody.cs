@@ -1,0 +1,25 @@
+using UnityEngine;
+
+namespace TPC_Controller
+{
+    /// <summary>
+    /// Active at priority 15 while the character is linked to another body. Its update does
+    /// nothing.
+    /// </summary>
+    public class TPCAbilityConectedToBody : TPCAbstractAbility
+    {
+        public TPCAbilityConectedToBody(DataTPC data) : base(data) { }
+
+        public override int Codition()
+        {
+            if (_tpcData.ConnectedToOtherBody != null)
+                return 15;
+            else
+                return 0;
+        }
+
+        protected override void FixedUpdate(float deltaTime)
+        {
+        }
+    }
+}
