@@ -82,18 +82,17 @@ namespace AdapterRPGtoTPC
 
             foreach (IVisibleItem item in _visibleItems)
             {
-                // The search returns at the first item beyond 4 units, so items after it are never
-                // checked. It relies on the visible-items array being ordered nearest first.
+                // Only items within 4 units are candidates.
                 if (Vector3.Distance(transform.position, item.GetPosition()) > 4)
-                    return;
+                    continue;
 
                 RPGGameObject _rpgGO;
                 if (RPGGOTransformsManager.TryGetRPGGO(item.GetTransform(), out _rpgGO))
                 {
-                    // The health check here differs from the 8-unit retention rule, which also
-                    // drops dead targets.
+                    // A living human of another faction, as the retention rule keeps.
                     if (_rpgGO is HumanCharacter &&
-                        _humanRPGObject.FractionMask != (_rpgGO as HumanCharacter).FractionMask)
+                        _humanRPGObject.FractionMask != (_rpgGO as HumanCharacter).FractionMask &&
+                        (_rpgGO as HumanCharacter).CurrentHealth > 0)
                     {
                         _userController.LookTarget = item.GetTransform();
                         return;

@@ -54,9 +54,7 @@ namespace DZ_RPG_Engine
         public CarringType[] GetPosibleCarrings(RPGGameObject rpgGameObject)
         {
             List<CarringType> _tempCarType = new List<CarringType>();
-            // This reads AvalibleCarringTypes. Weapon fills _carringTypes, so a weapon reports an
-            // empty list here.
-            foreach (CarringType carType in rpgGameObject.AvalibleCarringTypes)
+            foreach (CarringType carType in rpgGameObject.CarringTypes)
             {
                 bool _isEnable = true;
                 foreach (CarredObject existingCarring in _allCarringObjects)

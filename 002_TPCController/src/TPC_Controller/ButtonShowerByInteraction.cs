@@ -56,12 +56,12 @@ namespace TPC_Controller
 					// Pick-up mode matches any taking type except hold; the other mode matches
 					// only hold.
 					if (_pickUpMode){
-						if (ti.TakingType != GetingItemType.hold){
+						if (ti.TakingType != TakingTypes.hold){
 							BtnEnable = true;
 							return;
 						}
 					}else{
-						if (ti.TakingType == GetingItemType.hold){
+						if (ti.TakingType == TakingTypes.hold){
 							BtnEnable = true;
 							return;
 						}

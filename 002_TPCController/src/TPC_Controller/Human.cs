@@ -72,6 +72,15 @@ namespace TPC_Controller
                         }
                     }
                 }
+                // With no target, each held object can be dropped.
+                if (interactiveObject == null)
+                {
+                    foreach (var inter in ActiveInteractions)
+                    {
+                        if (inter is HoldInteraction)
+                            result.Add(new DropInteraction(this, inter.SubmessiveObject));
+                    }
+                }
                 
                 if(interactiveObject is TakebleObject)
                 {

@@ -10,9 +10,17 @@ namespace TPC_Controller
     {
         TPCAbstractAbility _currentState;
         List<ITPCActionsHandler> _ai = new List<ITPCActionsHandler>();
+        List<TPCAbstractAction> _actions = new List<TPCAbstractAction>();
+        /// <summary>
+        /// A handler added later still gets the actions offered so far.
+        /// </summary>
         public void AddHandler(ITPCActionsHandler handler)
         {
             _ai.Add(handler);
+            foreach (var anAction in _actions.ToArray())
+            {
+                handler.AddTPCAction(anAction);
+            }
         }
 
         public void RemoveHandler(ITPCActionsHandler handler)
@@ -47,6 +55,7 @@ namespace TPC_Controller
         }
         void AddTPCAction(TPCAbstractAction action)
         {
+            _actions.Add(action);
             foreach(var anHandler in _ai)
             {
                 anHandler.AddTPCAction(action);
@@ -54,6 +63,7 @@ namespace TPC_Controller
         }
         void RemoveTPCAction(TPCAbstractAction action)
         {
+            _actions.Remove(action);
             foreach(var anHandler in _ai)
             {
                 anHandler.RemoveTPCAction(action);

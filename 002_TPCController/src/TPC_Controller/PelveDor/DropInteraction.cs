@@ -14,7 +14,7 @@ namespace TPC_Controller.PelveDor
         }
 
         protected override void VirtualStart(){
-            List<Interaction> interactions = MasterObject.ActiveInteractions;
+            Interaction[] interactions = MasterObject.ActiveInteractions;
             foreach (Interaction i in interactions) {
                 // Matches the same objects by reference; when no hold is found, nothing happens.
                 if (i.MasterObject == MasterObject && i.SubmessiveObject == SubmessiveObject && i is HoldInteraction) {

@@ -1,0 +1,6 @@
+namespace DZ_RPG_Engine
+{
+    public interface IRPGGameObject
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace DZ_RPG_Engine
+{
+    public enum WeaponType
+    {
+        oneHand,
+        sheld,
+        twoHand,
+        bow,
+        crossbow
+    }
+}

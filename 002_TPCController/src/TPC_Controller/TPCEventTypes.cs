@@ -1,0 +1,11 @@
+namespace TPC_Controller
+{
+    public enum TPCEventTypes
+    {
+        visibleItems,
+        avalibleInteractions,
+        activeInteractions,
+        damaging,
+        damageRecive
+    }
+}
