@@ -65,6 +65,13 @@ namespace UnityEngine
             if (register) Host.Register(this);
         }
 
+        /// <summary>The first active object of that name in the scene.</summary>
+        public static GameObject Find(string name)
+        {
+            foreach (GameObject go in Host.SceneObjects()) if (go.name == name && go.activeInHierarchy) return go;
+            return null;
+        }
+
         internal void Attach(Component c) { c.gameObject = this; components.Add(c); }
 
         public bool activeSelf { get { return _activeSelf; } }

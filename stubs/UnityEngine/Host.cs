@@ -52,9 +52,8 @@ namespace UnityEngine
         public static void Step()
         {
             Time.deltaTime = FixedStep;
-            foreach (MonoBehaviour b in Running())
-                if (!b.started) { b.started = true; Call(b, "Start"); }
-            foreach (MonoBehaviour b in Running()) Call(b, "FixedUpdate");
+            Phase(null);
+            Phase("FixedUpdate");
             foreach (Animator a in Live<Animator>())
             {
                 if (!a.enabled) continue;
@@ -68,8 +67,8 @@ namespace UnityEngine
                 }
             }
             foreach (Rigidbody body in Live<Rigidbody>()) body.Step(FixedStep);
-            foreach (MonoBehaviour b in Running()) Call(b, "Update");
-            foreach (MonoBehaviour b in Running()) Call(b, "LateUpdate");
+            Phase("Update");
+            Phase("LateUpdate");
             foreach (Invocation inv in _invokes.ToArray())
             {
                 if (inv.Behaviour.destroyed) { _invokes.Remove(inv); continue; }
@@ -83,9 +82,15 @@ namespace UnityEngine
             Time.NextFrame();
         }
 
-        static IEnumerable<MonoBehaviour> Running()
+        /// <summary>Calls the method on each enabled behaviour, Start first where it has not run yet.</summary>
+        static void Phase(string method)
         {
-            return Live<MonoBehaviour>().Where(b => b.onEnabled && !b.destroyed).ToArray();
+            foreach (MonoBehaviour b in Live<MonoBehaviour>())
+            {
+                if (!b.onEnabled || b.destroyed) continue;
+                if (!b.started) { b.started = true; Call(b, "Start"); }
+                if (method != null && b.onEnabled && !b.destroyed) Call(b, method);
+            }
         }
         internal static T[] Live<T>() where T : Component
         {
