@@ -12,7 +12,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         /// <summary>Speed of the placeholder locomotion clip at 1: units a second, and degrees a second of turn.</summary>
-        public const float RunSpeed = 4f, TurnSpeed = 180f;
+        public const float RunSpeed = 3.5f, TurnSpeed = 180f;
         static readonly int _forward = StringToHash("Forward"), _strafe = StringToHash("Strafe"), _turn = StringToHash("Turn");
 
         Dictionary<int, float> _floats = new Dictionary<int, float>();
