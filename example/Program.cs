@@ -132,7 +132,7 @@ public class Program
             b.Append(" | " + (user != null ? "user, look target " + (user.LookTarget == null ? "none" : user.LookTarget.name) : "ai"));
             b.AppendLine();
         }
-        foreach (GameObject sword in new[] { _scene.Sword1, _scene.Sword2 })
+        foreach (GameObject sword in new[] { _scene.Sword1, _scene.Sword2 }.Where(s => s != null))
             b.AppendLine(sword.name + ": at " + V(sword.transform.position) + ", parent " + (sword.transform.parent == null ? "scene" : sword.transform.parent.name)
                 + ", kinematic " + sword.GetComponent<Rigidbody>().isKinematic + ", collider " + sword.GetComponent<Collider>().enabled);
         b.AppendLine("Crate: at " + V(_scene.Crate.transform.position) + ", kinematic " + _scene.Crate.GetComponent<Rigidbody>().isKinematic

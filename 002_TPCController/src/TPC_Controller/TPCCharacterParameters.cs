@@ -37,6 +37,18 @@ namespace TPC_Controller
         }
 
 		/// <summary>
+		/// Needs a TPCController on the same object.
+		/// </summary>
+		void OnEnable()
+		{
+			GetComponent<TPCController>().AddHandler(this);
+		}
+		void OnDisable()
+		{
+			GetComponent<TPCController>().RemoveHandler(this);
+		}
+
+		/// <summary>
 		/// Handles events.
 		/// </summary>
 		/// <param name="tpcEvent">Event.</param>
