@@ -37,11 +37,11 @@ public class Program
         {
             if (line.Trim().Length == 0) continue;
             Console.WriteLine("> " + line);
-            Console.WriteLine(program.Execute(line) ? program.View() : "not a command: " + line);
+            Console.WriteLine(program.Execute(line) ? program.View() : "not a command, or no such shown object: " + line);
         }
     }
 
-    /// <summary>Delivers one command; false, and nothing changed, when the line is not one.</summary>
+    /// <summary>Delivers one command; false, and nothing changed, when the line is not one or names no shown object.</summary>
     public bool Execute(string line)
     {
         string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
