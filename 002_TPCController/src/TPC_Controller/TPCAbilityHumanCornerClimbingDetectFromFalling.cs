@@ -95,9 +95,9 @@ namespace TPC_Controller
             // hit holds the wall ray's result at this point, so otherBody is the wall's transform.
             otherBody = hit.transform;
             characterLoockVector = Vector3.ProjectOnPlane(-gravityNormal, -gravity).normalized;
-            // Offsets the wall hit along gravity by the distance between the two hits, measured on
-            // the gravity axis.
-            cornerPoint = Vector3.Distance(Vector3.Project(gravityPoint, gravity), Vector3.Project(wallPoint, gravity)) * gravity + wallPoint;
+            // Raises the wall hit against gravity by the distance between the two hits, measured on
+            // the gravity axis, to the top edge.
+            cornerPoint = Vector3.Distance(Vector3.Project(gravityPoint, gravity), Vector3.Project(wallPoint, gravity)) * -gravity + wallPoint;
 
 
             return true;
