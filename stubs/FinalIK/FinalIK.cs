@@ -44,10 +44,5 @@ namespace RootMotion.FinalIK
         }
 
         public bool StopInteraction(FullBodyBipedEffector effector) { return _running.Remove(effector); }
-
-        public InteractionObject GetInteractionObject(FullBodyBipedEffector effector)
-        {
-            return _running.TryGetValue(effector, out InteractionObject o) ? o : null;
-        }
     }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine.Events
     {
         List<UnityAction> _listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { _listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { _listeners.Remove(call); }
         public void Invoke() { foreach (UnityAction a in _listeners.ToArray()) a(); }
     }
 
@@ -21,7 +20,6 @@ namespace UnityEngine.Events
     {
         List<UnityAction<T0>> _listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { _listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { _listeners.Remove(call); }
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in _listeners.ToArray()) a(arg0); }
     }
 }
@@ -84,7 +82,6 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         public static string gameId { get; private set; }
-        public static bool isInitialized { get { return gameId != null; } }
         public static int shownCount { get; private set; }
 
         public static void Initialize(string gameId) { Advertisement.gameId = gameId; }

@@ -14,7 +14,6 @@ namespace UnityEngine
     public abstract class Collider : Component
     {
         [SerializeField] private bool _enabled = true;
-        public bool isTrigger;
         public PhysicMaterial material;
         public bool enabled { get { return _enabled; } set { _enabled = value; } }
 
