@@ -47,7 +47,7 @@ public class InteractionTests : SceneTest
     public void CancelStartsADropThatEndsOnlyTheHold()
     {
         Run("wait 0.2", "press Fire3", "wait 1.5", "press Cancel");
-        Assert.DoesNotContain(Active, i => i is HoldInteraction);
+        Assert.Empty(Active);
         Assert.Empty(Rpg.ClosedOnHuman.AllCarringObjects);
         Assert.Equal((int)HoldAnimationTypes.neutral, Program.Data(Scene.Player).HoldAnimationType);
         Assert.Same(Scene.Player.transform.Find("RightHand"), Scene.Sword1.transform.parent);

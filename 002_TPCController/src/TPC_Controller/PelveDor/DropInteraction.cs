@@ -16,12 +16,14 @@ namespace TPC_Controller.PelveDor
         protected override void VirtualStart(){
             Interaction[] interactions = MasterObject.ActiveInteractions;
             foreach (Interaction i in interactions) {
-                // Matches the same objects by reference; when no hold is found, nothing happens.
+                // Matches the same objects by reference; when no hold is found, none ends.
                 if (i.MasterObject == MasterObject && i.SubmessiveObject == SubmessiveObject && i is HoldInteraction) {
                     i.Break ();
-                    return;
+                    break;
                 }
             }
+            // The drop is done at once, so it ends too, and no longer lists the object as busy.
+            Break ();
         }
     }
 }
