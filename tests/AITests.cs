@@ -79,6 +79,16 @@ public class AITests : SceneTest
             Run("wait 0.1");
         Assert.Same(Scene.Player.transform, Assert.IsType<AttackAIJob>(Job(Scene.Enemy)).Target);
         Assert.True(Rpg(Scene.Player).CurrentHealth < 10);
+
+        // A target gone ends the attack, and the job leaves the character standing.
+        Run("place Enemy 3 0 3", "wait 0.5");
+        MoveInterface move = Program.Data(Scene.Enemy).MoveAxis;
+        Assert.Equal(0.5f, move.ForwardAxis);
+        Object.Destroy(Scene.Player);
+        Host.Step();
+        Host.Step();
+        Assert.IsType<MoveToPointAIJob>(Job(Scene.Enemy));
+        Assert.Equal(0f, move.ForwardAxis);
     }
 
     [Fact]
@@ -95,6 +105,8 @@ public class AITests : SceneTest
     public void TheWeaponSearchSkipsTwoHandedAndCarriedWeapons()
     {
         RPGGOTransformsManager.Remove(Scene.Sword2.transform);
+        Run("wait 0.1");
+        Assert.Null(Job(Scene.Enemy));
         RPGGOTransformsManager.Add(Scene.Sword2.transform, new Weapon(WeaponType.twoHand, 3));
         Run("wait 0.5");
         Assert.Null(Job(Scene.Enemy));
@@ -118,7 +130,9 @@ public class AITests : SceneTest
         Assert.IsNotType<AttackAIJob>(Job(Scene.Enemy));
         Rpg(Scene.Player).CurrentHealth = 10;
         Run("wait 0.5");
-        Assert.IsType<AttackAIJob>(Job(Scene.Enemy));
+        AttackAIJob attack = Assert.IsType<AttackAIJob>(Job(Scene.Enemy));
+        Run("wait 0.1");
+        Assert.Same(attack, Job(Scene.Enemy));
     }
 
     [Fact]

@@ -117,6 +117,9 @@ namespace AdapterRPGtoTPC
                         if (view_notEnimies is HumanCharacter && (view_notEnimies as HumanCharacter).FractionMask != this._humanRPGObject.FractionMask &&
                             (view_notEnimies as HumanCharacter).CurrentHealth > 0)
                         {
+                            // An attack already running on this target goes on.
+                            if (_aiController.ActiveJob is AttackAIJob && (_aiController.ActiveJob as AttackAIJob).Target == item.GetTransform())
+                                break;
                             AttackAIJob _attackJob = new AttackAIJob();
                             _attackJob.Target = item.GetTransform();
                             _aiController.ActiveJob = _attackJob;
@@ -139,7 +142,7 @@ namespace AdapterRPGtoTPC
                             // Only a free one-handed weapon qualifies. This matches the right-hand
                             // check in CheckWeapon, so after pick-up the next tick moves on to
                             // FindEnemies.
-                            if (view_weapon.CarredBy == null && view_weapon is Weapon && (view_weapon as Weapon).Weapon_Type == WeaponType.oneHand)
+                            if (view_weapon is Weapon && view_weapon.CarredBy == null && (view_weapon as Weapon).Weapon_Type == WeaponType.oneHand)
                             {
                                 TakeObjectAIJob job = new TakeObjectAIJob();
                                 job.ObjectForTake = item.GetInteractiveObject();

@@ -17,7 +17,7 @@ namespace TPC_Controller
             [SerializeField]
             float _attackDuration = 1f;
             [SerializeField]
-            float _damageDelay = 1f;
+            float _damageDelay = 0.3f;
             [SerializeField]
             float _blockAngle = 30f;
             [SerializeField]

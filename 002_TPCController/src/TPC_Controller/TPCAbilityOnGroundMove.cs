@@ -68,9 +68,9 @@ namespace TPC_Controller
             {
                 groundHeight = rayMaxLenght;
             }
-            // Acts only while grounded. The step is alignSpeed times speed, with speed held to at
-            // least 1.
-            if (_tpcData.isFootsOnGround==true && groundHeight!=0)
+            // Acts only while grounded and the ray found the ground. The step is alignSpeed times
+            // speed, with speed held to at least 1.
+            if (_tpcData.isFootsOnGround==true && groundHeight!=0 && groundHeight!=rayMaxLenght)
             {
                 _tpcData.TransformTPC.position = Vector3.MoveTowards(_tpcData.TransformTPC.position, hitInfo.point, alignSpeed * Mathf.Clamp(_tpcData.TargetVelocity.magnitude, 1.0f, 1000.0f));
             }

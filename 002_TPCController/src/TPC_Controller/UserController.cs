@@ -47,6 +47,8 @@ namespace TPC_Controller
 		public void AddTPCAction (TPCAbstractAction action)
 		{
 			TPCActionUserHandlerAbstract handler = null;
+			if (_data == null)
+				_data = new UserControllerData (transform);
 			switch (action.ActionType)
 			{
 			case TPCActionTypes.move:
@@ -89,12 +91,13 @@ namespace TPC_Controller
 		// Use this for initialization
 		void Awake ()
 		{
-			// Actions may be added before Awake, so an existing array is kept.
+			// Actions may be added before Awake, so an existing array and data are kept.
 			if (_handlers == null)
 			{
 				_handlers = new TPCActionHandlerAbstract[0];
 			}
-			_data = new UserControllerData (transform);
+			if (_data == null)
+				_data = new UserControllerData (transform);
 			gameObject.AddComponent<TPCStaticActionListner> ();
 		}
 		/// <summary>

@@ -33,9 +33,10 @@ namespace TPC_Controller.AI
                 {
                     _activeJob.OnJobComplite += OnJobCompleted;
                     _activeJob.Start(this);
+                    // A job that broke in Start is already cleared and gets no actions.
                     foreach (TPCAbstractAction action in _data.AvalibleActions)
                     {
-                        _activeJob.AddTPCAction(action);
+                        if (_activeJob != null) _activeJob.AddTPCAction(action);
                     }
                 }
 
@@ -61,6 +62,7 @@ namespace TPC_Controller.AI
         public void AddTPCAction(TPCAbstractAction action)
         {
             if (_activeJob != null) _activeJob.AddTPCAction(action);
+            if (_data == null) _data = new AiControllerData(transform);
             _data.AvalibleActions.Add(action);
             TPCActionHandlerAbstract h = null;
             if (h != null)

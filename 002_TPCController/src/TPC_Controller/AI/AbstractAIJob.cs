@@ -22,10 +22,7 @@ namespace TPC_Controller.AI
 		/// </summary>
 		public virtual void Break()
 		{
-			if (OnJobComplite != null)
-			{
-				OnJobComplite (false);
-			}
+			Complite (false);
 		}
 		public virtual void Complite(bool result)
 		{
