@@ -4,7 +4,7 @@ using UnityEngine.Advertisements;
 using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 
-public class Part001Tests : SceneTest
+public class JoystickAndSceneryTests : SceneTest
 {
     [Fact]
     public void TheJoystickMovesItsStickWithinRangeAndSetsTheAxes()
