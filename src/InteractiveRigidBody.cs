@@ -32,16 +32,16 @@ public class InteractiveRigidBody : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// When vol is false, bodies become kinematic and colliders and triggers turn off.
+	/// When isOn is false, bodies become kinematic and colliders and triggers turn off.
 	/// </summary>
-	private void SwitchPhysic(bool vol)
+	private void SwitchPhysic(bool isOn)
 	{
 		foreach(Rigidbody rigidbody in _rigidbodys)
-			rigidbody.isKinematic = !vol;
+			rigidbody.isKinematic = !isOn;
 		foreach(Collider collider in _colliders)
-			collider.enabled = vol;
+			collider.enabled = isOn;
 		foreach(Transform trigger in _triggers)
-			trigger.gameObject.SetActive(vol);
+			trigger.gameObject.SetActive(isOn);
 
 
 	}

@@ -37,9 +37,9 @@ namespace AdapterRPGtoTPC
             // any weapon search.
             if(_obj != null)
             {
-                IVisibleItem _visibleTarget = _obj.GetComponent<IVisibleItem>();
+                IVisibleItem visibleTarget = _obj.GetComponent<IVisibleItem>();
                 TakeObjectAIJob job = new TakeObjectAIJob();
-                job.ObjectForTake = _visibleTarget.GetInteractiveObject();
+                job.ObjectForTake = visibleTarget.GetInteractiveObject();
                 _aiController.ActiveJob = job;
             }
         }
@@ -111,18 +111,18 @@ namespace AdapterRPGtoTPC
                 {
                     foreach (IVisibleItem item in (IVisibleItem[])tpcEvent.Value)
                     {
-                        RPGGameObject view_notEnimies = RPGGOTransformsManager.GetRPGGO(item.GetTransform());
+                        RPGGameObject viewedObject = RPGGOTransformsManager.GetRPGGO(item.GetTransform());
                         // An enemy is a living human whose faction differs from this character's.
                         // The first match in array order wins.
-                        if (view_notEnimies is HumanCharacter && (view_notEnimies as HumanCharacter).FractionMask != this._humanRPGObject.FractionMask &&
-                            (view_notEnimies as HumanCharacter).CurrentHealth > 0)
+                        if (viewedObject is HumanCharacter && (viewedObject as HumanCharacter).FractionMask != this._humanRPGObject.FractionMask &&
+                            (viewedObject as HumanCharacter).CurrentHealth > 0)
                         {
                             // An attack already running on this target goes on.
                             if (_aiController.ActiveJob is AttackAIJob && (_aiController.ActiveJob as AttackAIJob).Target == item.GetTransform())
                                 break;
-                            AttackAIJob _attackJob = new AttackAIJob();
-                            _attackJob.Target = item.GetTransform();
-                            _aiController.ActiveJob = _attackJob;
+                            AttackAIJob attackJob = new AttackAIJob();
+                            attackJob.Target = item.GetTransform();
+                            _aiController.ActiveJob = attackJob;
                             break;
                         }
                     }
@@ -137,12 +137,12 @@ namespace AdapterRPGtoTPC
                     {
                         foreach (IVisibleItem item in (IVisibleItem[])tpcEvent.Value)
                         {
-                            RPGGameObject view_weapon = RPGGOTransformsManager.GetRPGGO(item.GetTransform());
+                            RPGGameObject viewedObject = RPGGOTransformsManager.GetRPGGO(item.GetTransform());
 
                             // Only a free one-handed weapon qualifies. This matches the right-hand
                             // check in CheckWeapon, so after pick-up the next tick moves on to
                             // FindEnemies.
-                            if (view_weapon is Weapon && view_weapon.CarredBy == null && (view_weapon as Weapon).Weapon_Type == WeaponType.oneHand)
+                            if (viewedObject is Weapon && viewedObject.CarredBy == null && (viewedObject as Weapon).Weapon_Type == WeaponType.oneHand)
                             {
                                 TakeObjectAIJob job = new TakeObjectAIJob();
                                 job.ObjectForTake = item.GetInteractiveObject();
@@ -171,13 +171,13 @@ namespace AdapterRPGtoTPC
                     {
                         foreach (IVisibleItem item in (IVisibleItem[])tpcEvent.Value)
                         {
-                            RPGGameObject view_notEnimies = RPGGOTransformsManager.GetRPGGO(item.GetTransform());
-                            if (view_notEnimies is HumanCharacter && (view_notEnimies as HumanCharacter).FractionMask != this._humanRPGObject.FractionMask &&
-                                (view_notEnimies as HumanCharacter).CurrentHealth > 0)
+                            RPGGameObject viewedObject = RPGGOTransformsManager.GetRPGGO(item.GetTransform());
+                            if (viewedObject is HumanCharacter && (viewedObject as HumanCharacter).FractionMask != this._humanRPGObject.FractionMask &&
+                                (viewedObject as HumanCharacter).CurrentHealth > 0)
                             {
-                                AttackAIJob _attackJob = new AttackAIJob();
-                                _attackJob.Target = item.GetTransform();
-                                _aiController.ActiveJob = _attackJob;
+                                AttackAIJob attackJob = new AttackAIJob();
+                                attackJob.Target = item.GetTransform();
+                                _aiController.ActiveJob = attackJob;
                                 break;
                             }
                         }

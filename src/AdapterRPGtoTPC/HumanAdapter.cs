@@ -32,13 +32,13 @@ namespace AdapterRPGtoTPC
                 if(value != this._controlledByUser)
                 {
                     _controlledByUser = value;
-                    InitAI();
+                    InitControllers();
                 }
             }
         }
 
         private AbilitysActivatorsData _abilityActivData = null;
-        private TPCAbstractAction _ragdoledToDeath = null;
+        private TPCAbstractAction _ragdollToDeadAction = null;
 
         // Use this for initialization
         void Start()
@@ -49,7 +49,7 @@ namespace AdapterRPGtoTPC
             _humanRPGObject.FractionMask = _fraction;
             GetComponent<TPCController>().AddHandler(this);
             RPGGOTransformsManager.Add(this.transform, _humanRPGObject);
-            InitAI();
+            InitControllers();
 
             // RPG stats tick once per second of game time, and Update receives 1 as its delta.
             InvokeRepeating("UpdateRPG", 0.0f, 1.0f);
@@ -64,8 +64,8 @@ namespace AdapterRPGtoTPC
                     RecalcAbilitys();
                     // Death fires on every damage event once health is at or below zero. A ragdoll
                     // action that repeats badly needs its own guard.
-                    if (_humanRPGObject.CurrentHealth <= 0 && _ragdoledToDeath != null)
-                        _ragdoledToDeath.StartAction(null);
+                    if (_humanRPGObject.CurrentHealth <= 0 && _ragdollToDeadAction != null)
+                        _ragdollToDeadAction.StartAction(null);
                     break;
             }
         }
@@ -73,7 +73,7 @@ namespace AdapterRPGtoTPC
         public void AddTPCAction(TPCAbstractAction action)
         {
             if (action.ActionType == TPCActionTypes.ragdollToDead)
-                _ragdoledToDeath = action;
+                _ragdollToDeadAction = action;
             if (action.ActionType == TPCActionTypes.abilityManager)
                 _abilityActivData = ((TPCActionAbilityManager)action).AbilityActivData;
         }
@@ -90,8 +90,8 @@ namespace AdapterRPGtoTPC
 
         public void RemoveTPCAction(TPCAbstractAction action)
         {
-            if (action == _ragdoledToDeath)
-                _ragdoledToDeath = null;
+            if (action == _ragdollToDeadAction)
+                _ragdollToDeadAction = null;
         }
 
         private void UpdateRPG()
@@ -139,7 +139,7 @@ namespace AdapterRPGtoTPC
         /// All four controller components are removed and only one pair is added. Destroy takes
         /// effect at frame end, so the old and new pairs briefly exist together.
         /// </summary>
-        private void InitAI()
+        private void InitControllers()
         {
             if (GetComponent<AICharacterAdapter>() != null)
                 Destroy(GetComponent<AICharacterAdapter>());

@@ -20,10 +20,10 @@ namespace AdapterRPGtoTPC
 
         void Start()
         {
-            RPGGameObject _mayRPGObject;
+            RPGGameObject rpgObject;
             // A missing registration leaves _humanRPGObject null.
-            RPGGOTransformsManager.TryGetRPGGO(transform, out _mayRPGObject);
-            _humanRPGObject = _mayRPGObject as HumanCharacter;
+            RPGGOTransformsManager.TryGetRPGGO(transform, out rpgObject);
+            _humanRPGObject = rpgObject as HumanCharacter;
             _userController = GetComponent<UserController>();
         }
 
@@ -63,10 +63,10 @@ namespace AdapterRPGtoTPC
                 else
                 {
                     IRPGGameObject _wishTaeget = _userController.LookTarget.GetComponent<IRPGGameObject>();
-                    RPGGameObject _rpgGO;
-                    if (RPGGOTransformsManager.TryGetRPGGO( _userController.LookTarget, out _rpgGO))
+                    RPGGameObject rpgGO;
+                    if (RPGGOTransformsManager.TryGetRPGGO( _userController.LookTarget, out rpgGO))
                     {
-                        if (!(_rpgGO is HumanCharacter) || (_rpgGO as HumanCharacter).CurrentHealth <= 0)
+                        if (!(rpgGO is HumanCharacter) || (rpgGO as HumanCharacter).CurrentHealth <= 0)
                         {
                             _userController.LookTarget = null;
                             return;
@@ -86,13 +86,13 @@ namespace AdapterRPGtoTPC
                 if (Vector3.Distance(transform.position, item.GetPosition()) > 4)
                     continue;
 
-                RPGGameObject _rpgGO;
-                if (RPGGOTransformsManager.TryGetRPGGO(item.GetTransform(), out _rpgGO))
+                RPGGameObject rpgGO;
+                if (RPGGOTransformsManager.TryGetRPGGO(item.GetTransform(), out rpgGO))
                 {
                     // A living human of another faction, as the retention rule keeps.
-                    if (_rpgGO is HumanCharacter &&
-                        _humanRPGObject.FractionMask != (_rpgGO as HumanCharacter).FractionMask &&
-                        (_rpgGO as HumanCharacter).CurrentHealth > 0)
+                    if (rpgGO is HumanCharacter &&
+                        _humanRPGObject.FractionMask != (rpgGO as HumanCharacter).FractionMask &&
+                        (rpgGO as HumanCharacter).CurrentHealth > 0)
                     {
                         _userController.LookTarget = item.GetTransform();
                         return;

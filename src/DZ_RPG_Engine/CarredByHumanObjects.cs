@@ -53,15 +53,15 @@ namespace DZ_RPG_Engine
 
         public CarringType[] GetPosibleCarrings(RPGGameObject rpgGameObject)
         {
-            List<CarringType> _tempCarType = new List<CarringType>();
+            List<CarringType> posibleCarrings = new List<CarringType>();
             foreach (CarringType carType in rpgGameObject.CarringTypes)
             {
-                bool _isEnable = true;
+                bool isEnable = true;
                 foreach (CarredObject existingCarring in _allCarringObjects)
                 {
                     if (carType == existingCarring.UsedClosingType)
                     {
-                        _isEnable = false;
+                        isEnable = false;
                         break;
                     }
 
@@ -70,23 +70,23 @@ namespace DZ_RPG_Engine
                         case CarringType.inBothHands:
                             if (existingCarring.UsedClosingType == CarringType.inRightHand ||
                                 existingCarring.UsedClosingType == CarringType.inLeftHand)
-                                _isEnable = false;
+                                isEnable = false;
                             break;
                         case CarringType.inRightHand:
                             if (existingCarring.UsedClosingType == CarringType.inBothHands)
-                                _isEnable = false;
+                                isEnable = false;
                             break;
                         case CarringType.inLeftHand:
                             if (existingCarring.UsedClosingType == CarringType.inBothHands)
-                                _isEnable = false;
+                                isEnable = false;
                             break;
                     }
                 }
-                if (_isEnable)
-                    _tempCarType.Add(carType);
+                if (isEnable)
+                    posibleCarrings.Add(carType);
             }
 
-            return _tempCarType.ToArray();
+            return posibleCarrings.ToArray();
         }
     }
 

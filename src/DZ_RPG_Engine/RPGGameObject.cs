@@ -56,12 +56,12 @@ namespace DZ_RPG_Engine
             {
                 // The mass is recursive: the object's own mass plus every contained object's total
                 // mass.
-                float containedObjsPower = _mass;
+                float totalMass = _mass;
                 foreach (RPGGameObject rpgGo in _allContainedObjects)
                 {
-                    containedObjsPower += rpgGo.Mass;
+                    totalMass += rpgGo.Mass;
                 }
-                return containedObjsPower;
+                return totalMass;
             }
         }
 

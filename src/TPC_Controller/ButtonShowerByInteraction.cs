@@ -29,19 +29,19 @@ namespace TPC_Controller
     
 		// Use this for initialization
 		void Awake () {
-			TPCStaticActionListner.OnEvent += AddTPCAction;
+			TPCStaticActionListner.OnEvent += AddTPCEvent;
 			BtnEnable = false;
 		}
 
 		void OnDestroy(){
-			TPCStaticActionListner.OnEvent -= AddTPCAction;
+			TPCStaticActionListner.OnEvent -= AddTPCEvent;
 		}
 
 		/// <summary>
 		/// Each avalibleInteractions event replaces the previous state: the button is hidden unless
 		/// this list has a match.
 		/// </summary>
-		void AddTPCAction(TPCEvent tpcEvent){
+		void AddTPCEvent(TPCEvent tpcEvent){
 			if (tpcEvent.EventType == TPCEventTypes.avalibleInteractions) {
 				// Value must be an Interaction array; a null array would throw in the loop.
 				Interaction[] interactions = tpcEvent.Value as Interaction[];

@@ -21,15 +21,15 @@ namespace TPC_Controller
         private void CheckGroundState(Vector3 gravitation)
         {
             RaycastHit hitInfo = new RaycastHit();
-            int HAND_MASK = -1;
-            if (HAND_MASK == -1)
-                HAND_MASK = LayerMask.GetMask(new string[] { "Default" });
-            float m = 1.0f;
+            int groundMask = -1;
+            if (groundMask == -1)
+                groundMask = LayerMask.GetMask(new string[] { "Default" });
+            float tolerance = 1.0f;
             if (!_tpcData.isFootsOnGround)
             {
                 // In the air the tolerance grows with the distance covered per tick, never below
                 // 0.2. Example: 30 units/s at a 0.02 s step gives 0.6.
-                m = Mathf.Clamp(_tpcData.RigidbodyTPC.velocity.magnitude * Time.fixedDeltaTime, 0.2f, 100.0f);
+                tolerance = Mathf.Clamp(_tpcData.RigidbodyTPC.velocity.magnitude * Time.fixedDeltaTime, 0.2f, 100.0f);
             }
             // Faster than 4 and more than 110° away from gravity, meaning mostly upward, counts as
             // airborne, so a jump is not snapped back to the ground.
@@ -44,16 +44,16 @@ namespace TPC_Controller
             float groundHeight = 0.0f;
             // The ray starts 1 unit above the position, so distance minus 1 is the ground's depth
             // below the feet. It is negative when the ground is above them.
-            if (Physics.Raycast(_tpcData.TransformTPC.position - gravitation.normalized, gravitation.normalized, out hitInfo, 1.0f + m, HAND_MASK)==true)
+            if (Physics.Raycast(_tpcData.TransformTPC.position - gravitation.normalized, gravitation.normalized, out hitInfo, 1.0f + tolerance, groundMask)==true)
             {
                 groundHeight = hitInfo.distance - 1.0f;
             }
             else
             {
-                groundHeight = m;
+                groundHeight = tolerance;
             }
 
-            if (groundHeight < m)
+            if (groundHeight < tolerance)
             {
                 _tpcData.isFootsOnGround = true;
 

@@ -69,7 +69,7 @@ namespace TPC_Controller
 
             Vector3 gravityPoint;
             Vector3 wallPoint;
-            Vector3 gravityNormal;
+            Vector3 wallNormal;
             if (Physics.Raycast(character.position - gravity * rayStartHeight + character.forward * rayLenght, gravity, out hit, rayLenght, obstruction))
             {
                 gravityPoint = hit.point;
@@ -80,7 +80,7 @@ namespace TPC_Controller
                         return false;
                     }
                     wallPoint = hit.point;
-                    gravityNormal = hit.normal;
+                    wallNormal = hit.normal;
                 }
                 else
                 {
@@ -94,7 +94,7 @@ namespace TPC_Controller
 
             // hit holds the wall ray's result at this point, so otherBody is the wall's transform.
             otherBody = hit.transform;
-            characterLoockVector = Vector3.ProjectOnPlane(-gravityNormal, -gravity).normalized;
+            characterLoockVector = Vector3.ProjectOnPlane(-wallNormal, -gravity).normalized;
             // Raises the wall hit against gravity by the distance between the two hits, measured on
             // the gravity axis, to the top edge.
             cornerPoint = Vector3.Distance(Vector3.Project(gravityPoint, gravity), Vector3.Project(wallPoint, gravity)) * -gravity + wallPoint;

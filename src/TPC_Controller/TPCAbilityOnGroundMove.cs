@@ -34,13 +34,13 @@ namespace TPC_Controller
             deltaPosition = Vector3.ProjectOnPlane(deltaPosition, -GlobalGravity.GetGravity(_tpcData.TransformTPC.position));
 
             Quaternion deltaRotation = _tpcData.AnimatorTPC.deltaRotation;
-            Vector3 m_Axis;
-            float m_RotationAmount;
-            deltaRotation.ToAngleAxis(out m_RotationAmount, out m_Axis);
+            Vector3 axis;
+            float rotationAmount;
+            deltaRotation.ToAngleAxis(out rotationAmount, out axis);
             // Turns the angle-axis pair into a signed yaw, where a rotation about a downward axis
             // counts as negative.
-            if (m_Axis.y < 0) {                m_RotationAmount = -m_RotationAmount;            }
-            _animatorDeltaYRotation = m_RotationAmount;
+            if (axis.y < 0) {                rotationAmount = -rotationAmount;            }
+            _animatorDeltaYRotation = rotationAmount;
 
             // With a zero step the previous TargetVelocity is kept, avoiding a division by zero.
             if(deltaTime>0)
@@ -53,14 +53,14 @@ namespace TPC_Controller
         private void AlignToTheSurface(float alignSpeed, Vector3 gravitation)
         {
             RaycastHit hitInfo = new RaycastHit();
-            int HAND_MASK = -1;
-            if (HAND_MASK == -1)
-                HAND_MASK = LayerMask.GetMask(new string[] { "Default" });
+            int groundMask = -1;
+            if (groundMask == -1)
+                groundMask = LayerMask.GetMask(new string[] { "Default" });
 
 
             float groundHeight = 0.0f;
             float rayMaxLenght = 2.0f;
-            if (Physics.Raycast(_tpcData.TransformTPC.position - gravitation.normalized, gravitation.normalized, out hitInfo, rayMaxLenght, HAND_MASK) == true)
+            if (Physics.Raycast(_tpcData.TransformTPC.position - gravitation.normalized, gravitation.normalized, out hitInfo, rayMaxLenght, groundMask) == true)
             {
                 groundHeight = hitInfo.distance - 1.0f;
             }

@@ -12,12 +12,12 @@ namespace TPC_Controller
 		/// <summary>
 		/// Callback that receives the objects passed to StartAction.
 		/// </summary>
-		private Action<InteractiveObject[]> RequestInteraction;
+		private Action<InteractiveObject[]> _onRequest;
 		
 		
 		public TPCActionGetAvalibleInteractions(Action<InteractiveObject[]> onRequest)
         {
-            RequestInteraction = onRequest;
+            _onRequest = onRequest;
             _actionType = TPCActionTypes.getAvalibleInteractions;
         }
 
@@ -25,7 +25,7 @@ namespace TPC_Controller
         {
 			// A parameter that is not an InteractiveObject array reaches the callback as null
 			// rather than throwing.
-			RequestInteraction (parameter as InteractiveObject[]);
+			_onRequest (parameter as InteractiveObject[]);
         }
     }
 }

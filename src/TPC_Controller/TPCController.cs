@@ -9,14 +9,14 @@ namespace TPC_Controller
     public class TPCController : MonoBehaviour
     {
         TPCAbstractAbility _currentState;
-        List<ITPCActionsHandler> _ai = new List<ITPCActionsHandler>();
+        List<ITPCActionsHandler> _handlers = new List<ITPCActionsHandler>();
         List<TPCAbstractAction> _actions = new List<TPCAbstractAction>();
         /// <summary>
         /// A handler added later still gets the actions offered so far.
         /// </summary>
         public void AddHandler(ITPCActionsHandler handler)
         {
-            _ai.Add(handler);
+            _handlers.Add(handler);
             foreach (var anAction in _actions.ToArray())
             {
                 handler.AddTPCAction(anAction);
@@ -25,7 +25,7 @@ namespace TPC_Controller
 
         public void RemoveHandler(ITPCActionsHandler handler)
         {
-            _ai.Remove(handler);
+            _handlers.Remove(handler);
         }
         void Start()
         {
@@ -48,7 +48,7 @@ namespace TPC_Controller
 
         void AddTPCEvent(TPCEvent tpcEvent)
         {
-            foreach(var anHandler in _ai)
+            foreach(var anHandler in _handlers)
             {
                 anHandler.AddTPCEvent(tpcEvent);
             }
@@ -56,7 +56,7 @@ namespace TPC_Controller
         void AddTPCAction(TPCAbstractAction action)
         {
             _actions.Add(action);
-            foreach(var anHandler in _ai)
+            foreach(var anHandler in _handlers)
             {
                 anHandler.AddTPCAction(action);
             }
@@ -64,7 +64,7 @@ namespace TPC_Controller
         void RemoveTPCAction(TPCAbstractAction action)
         {
             _actions.Remove(action);
-            foreach(var anHandler in _ai)
+            foreach(var anHandler in _handlers)
             {
                 anHandler.RemoveTPCAction(action);
             }

@@ -58,14 +58,14 @@ namespace TPC_Controller
                         }
                         else if (inter is HoldInteraction)
                         {
-                            var from = inter as HoldInteraction;
-                            usedTakingTypes.Add(from.TakingType);
-                            if(from.TakingType == TakingTypes.inBothHands)
+                            var hold = inter as HoldInteraction;
+                            usedTakingTypes.Add(hold.TakingType);
+                            if(hold.TakingType == TakingTypes.inBothHands)
                             {
                                 usedTakingTypes.Add(TakingTypes.inRightHand);
                                 usedTakingTypes.Add(TakingTypes.inLeftHand);
                             }
-                            if(from.TakingType == TakingTypes.inRightHand || from.TakingType == TakingTypes.inLeftHand)
+                            if(hold.TakingType == TakingTypes.inRightHand || hold.TakingType == TakingTypes.inLeftHand)
                             {
                                 usedTakingTypes.Add(TakingTypes.inBothHands);
                             }

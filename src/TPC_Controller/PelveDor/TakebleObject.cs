@@ -36,13 +36,13 @@ namespace TPC_Controller
                 }
                 if (takeble == TakingTypes.none && Vector3.Distance(ObjTransform.position, human.ObjTransform.position) > 4)
                     return false;
-                foreach(var anTakingType in ObjTransform.GetComponentsInChildren<TakeInteractionBuilder>())
+                foreach(var aBuilder in ObjTransform.GetComponentsInChildren<TakeInteractionBuilder>())
                 {
                     // A match needs a builder for this move from the current slot to the requested
                     // one; the first match is stored.
-                    if (anTakingType.AvalibleFromTakingType == takeble && anTakingType.TakingType == type)
+                    if (aBuilder.AvalibleFromTakingType == takeble && aBuilder.TakingType == type)
                     {
-                        _lastTakeInteractionBuilder = anTakingType;
+                        _lastTakeInteractionBuilder = aBuilder;
                         return true;
                     }
                 }
@@ -55,9 +55,9 @@ namespace TPC_Controller
             /// </summary>
             public bool StartTakeInteraction(Human human, TakingTypes type)
             {
-                foreach (var anTakingType in ObjTransform.GetComponentsInChildren<TakeInteractionBuilder>())
+                foreach (var aBuilder in ObjTransform.GetComponentsInChildren<TakeInteractionBuilder>())
                 {
-                    anTakingType.OnTakeObject -= OnTakeObject;
+                    aBuilder.OnTakeObject -= OnTakeObject;
                 }
                 _lastTakeInteractionBuilder.OnTakeObject += OnTakeObject;
                 _human = human;

@@ -16,18 +16,18 @@ namespace TPC_Controller.UI
         
 		// Use this for initialization
 		void Awake () {
-			TPCStaticActionListner.OnEvent += AddTPCAction;
+			TPCStaticActionListner.OnEvent += AddTPCEvent;
 		}
 
 		void OnDestroy(){
-			TPCStaticActionListner.OnEvent -= AddTPCAction;
+			TPCStaticActionListner.OnEvent -= AddTPCEvent;
 		}
 
 		/// <summary>
 		/// Buttons are assigned in array order, so button N always shows interaction N of the
 		/// latest list.
 		/// </summary>
-		void AddTPCAction(TPCEvent tpcEvent){
+		void AddTPCEvent(TPCEvent tpcEvent){
 			if (tpcEvent.EventType == TPCEventTypes.avalibleInteractions) {
 				int counter = 0;
 				Interaction[] interactions = tpcEvent.Value as Interaction[];
