@@ -62,7 +62,6 @@ namespace AdapterRPGtoTPC
                 }
                 else
                 {
-                    IRPGGameObject _wishTaeget = _userController.LookTarget.GetComponent<IRPGGameObject>();
                     RPGGameObject rpgGO;
                     if (RPGGOTransformsManager.TryGetRPGGO( _userController.LookTarget, out rpgGO))
                     {

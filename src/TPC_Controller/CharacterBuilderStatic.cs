@@ -69,8 +69,7 @@ namespace TPC_Controller
 			// Requires a Resources asset named "baseTPC_Charcter"; if it is absent, Load returns
 			// null and Instantiate throws.
 			Transform baseTPCCharater = Resources.Load<Transform>("baseTPC_Charcter");
-			Transform newItem = GameObject.Instantiate (baseTPCCharater);
-			return newItem;
+			return GameObject.Instantiate (baseTPCCharater);
 			
 		}
 

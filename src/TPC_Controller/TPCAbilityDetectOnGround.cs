@@ -21,9 +21,7 @@ namespace TPC_Controller
         private void CheckGroundState(Vector3 gravitation)
         {
             RaycastHit hitInfo = new RaycastHit();
-            int groundMask = -1;
-            if (groundMask == -1)
-                groundMask = LayerMask.GetMask(new string[] { "Default" });
+            int groundMask = LayerMask.GetMask(new string[] { "Default" });
             float tolerance = 1.0f;
             if (!_tpcData.isFootsOnGround)
             {

@@ -23,10 +23,7 @@ namespace TPC_Controller
         {
             _weapon = WeaponInHand();
             foreach (TPCActionAttack.AttackTypes type in System.Enum.GetValues(typeof(TPCActionAttack.AttackTypes)))
-            {
-                TPCActionAttack.AttackTypes attackType = type;
-                AddTPCAction(new TPCActionAttack(() => Attack(attackType), attackType));
-            }
+                AddTPCAction(new TPCActionAttack(() => Attack(type), type));
         }
 
         private MeleeWeapon WeaponInHand()

@@ -53,9 +53,7 @@ namespace TPC_Controller
         private void AlignToTheSurface(float alignSpeed, Vector3 gravitation)
         {
             RaycastHit hitInfo = new RaycastHit();
-            int groundMask = -1;
-            if (groundMask == -1)
-                groundMask = LayerMask.GetMask(new string[] { "Default" });
+            int groundMask = LayerMask.GetMask(new string[] { "Default" });
 
 
             float groundHeight = 0.0f;

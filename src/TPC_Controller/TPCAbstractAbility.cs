@@ -143,8 +143,7 @@ namespace TPC_Controller
             // it is iterated.
             while (_avalibleActions.Count > 0)
             {
-                TPCAbstractAction action = _avalibleActions[0];
-                RemoveTPCAction(action);
+                RemoveTPCAction(_avalibleActions[0]);
             }
             _avalibleActions.Clear();
 

@@ -44,8 +44,7 @@ namespace TPC_Controller
                     }
                     // The ray stops short by the item's radius, so the item's own collider does
                     // not block it.
-                    var ray = Physics.Raycast(lookPoint, dir, dist - item.GetRadius() );
-                    if (ray)
+                    if (Physics.Raycast(lookPoint, dir, dist - item.GetRadius() ))
                     {
                         continue;
                     }                    

@@ -140,7 +140,7 @@ namespace TPC_Controller.AI
                 {
                     if (vi.GetInteractiveObject() is Human)
                     {
-                        Transform obj = (vi.GetInteractiveObject() as Human).ObjTransform;
+                        Transform obj = vi.GetInteractiveObject().ObjTransform;
                         if (obj != transform)
                         {
                             _data.attackTarget = obj;

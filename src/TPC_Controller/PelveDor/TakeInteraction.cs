@@ -50,8 +50,8 @@ namespace TPC_Controller
                 // The target is one unit short of the object, on the line from the character,
                 // facing the object. For an object 3 units away, the stop point is 2 units from
                 // the start.
-                var delta = (SubmessiveObject as TakebleObject).ObjTransform.position - _masterData.TransformTPC.position;
-                _masterData.autoMoveTarget = new AutoMoveTarget((SubmessiveObject as TakebleObject).ObjTransform.position - delta.normalized, delta.normalized, 0.5f, 2f);
+                var delta = SubmessiveObject.ObjTransform.position - _masterData.TransformTPC.position;
+                _masterData.autoMoveTarget = new AutoMoveTarget(SubmessiveObject.ObjTransform.position - delta.normalized, delta.normalized, 0.5f, 2f);
                 _masterData.autoMoveTarget.OnComplite += AutoMoveCompeted;
             }
 

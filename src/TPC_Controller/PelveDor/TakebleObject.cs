@@ -74,9 +74,9 @@ namespace TPC_Controller
                 holdInteraction.Start();
                 foreach (var anInteraction in ActiveInteractions)
                 {
-                    if (anInteraction is TakeInteraction && (anInteraction as TakeInteraction).SubmessiveObject == this)
+                    if (anInteraction is TakeInteraction && anInteraction.SubmessiveObject == this)
                     {
-                        (anInteraction as TakeInteraction).Break();
+                        anInteraction.Break();
                         break;
                     }
                 }

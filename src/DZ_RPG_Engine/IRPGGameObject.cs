@@ -1,6 +1,0 @@
-namespace DZ_RPG_Engine
-{
-    public interface IRPGGameObject
-    {
-    }
-}
