@@ -112,7 +112,6 @@ namespace TPC_Controller.AI
 						}
 					}
 				}
-				// Target behind: turn fully toward the side it is on, without strafing.
 				if (direction.z > 0)
 				{
 					_moveAction.TurnAxis = direction.normalized.x * 1;
@@ -120,6 +119,7 @@ namespace TPC_Controller.AI
 				} 
 				else 
 				{
+					// Target behind: turn fully toward the side it is on, without strafing.
 					_moveAction.StrafeAxis = 0;
 					if (direction.x > 0)
 					{
